@@ -84,7 +84,7 @@ namespace Zenvatix.SimplSharp.PhilipsHue.SPlus
         /// Only the Light kind is accepted here; for ColourLight this and the brightness and colour
         /// setters do nothing.
         /// </summary>
-        public void SetDurationTime(ushort duration)
+        public void SetDurationTime(uint duration)
         {
             if (this.deviceKind == SPlusDevice.Light)
             {

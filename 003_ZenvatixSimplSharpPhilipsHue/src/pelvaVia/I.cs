@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using Zenvatix.SimplSharp.PhilipsHue.Api.Responses.Responses;
 using Zenvatix.SimplSharp.PhilipsHue.Api.Responses;
 using Zenvatix.SimplSharp.PhilipsHue.Api.Requests;
+using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 using Crestron.SimplSharp;
 using RequestType = Crestron.SimplSharp.Net.Https.RequestType;
@@ -19,9 +20,23 @@ namespace pelvaVia
         public string bg;
         private string applicationKey;
         private HttpsHeader applicationKeyHeader;
-        public W M;
+        public Hue M;
         private HttpsClient client;
         private JsonSerializerSettings serializerSettings;
+
+        /// <summary>
+        /// The bridge's certificate is its own, so host and peer are not verified. Requests are
+        /// written without null members and with enums by name.
+        /// </summary>
+        public I()
+        {
+            client = new HttpsClient();
+            client.HostVerification = false;
+            client.PeerVerification = false;
+            serializerSettings = new JsonSerializerSettings();
+            serializerSettings.NullValueHandling = NullValueHandling.Ignore;
+            serializerSettings.Converters.Add(new StringEnumConverter());
+        }
 
         /// <summary>
         /// A null or empty resource gives the bare /api root, which is used only for key
@@ -85,7 +100,7 @@ namespace pelvaVia
                 }
                 catch (Exception EE)
                 {
-                    K.R("PhilipsHue/HueHttpsClient", "TestForError", "Error deserialising response: {0}", EE.Message);
+                    HueLogger.Log("PhilipsHue/HueHttpsClient", "TestForError", "Error deserialising response: {0}", EE.Message);
                 }
                 return true;
             }
@@ -136,7 +151,7 @@ namespace pelvaVia
         {
             string S = "ProcessGetRequest";
             List<TResult> List = new List<TResult>();
-            K.f(M.cu, "PhilipsHue/HueHttpsClient", S, "Sending... {0}", new object[1] { request.Url });
+            HueLogger.Log(M.debugEnabled, "PhilipsHue/HueHttpsClient", S, "Sending... {0}", new object[1] { request.Url });
             try
             {
                 HttpsClientResponse Response = client.Dispatch(request);
@@ -155,7 +170,7 @@ namespace pelvaVia
                     }
                     catch (Exception EE)
                     {
-                        K.f("PhilipsHue/HueHttpsClient", S, "Deserialise failed - {0}. Serialised item - {1}", EE.Message, Response.ContentString);
+                        HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Deserialise failed - {0}. Serialised item - {1}", EE.Message, Response.ContentString);
                     }
 
                     // A body that does not deserialise gives an empty list rather than an
@@ -202,13 +217,13 @@ namespace pelvaVia
                             Error = FailureResult.Errors[0].Description;
                         }
                     }
-                    K.f("PhilipsHue/HueHttpsClient", S, "Response code: {0} Content string: {1}", Response.Code, Error);
+                    HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Response code: {0} Content string: {1}", Response.Code, Error);
                 }
 
             }
             catch (Exception EE)
             {
-                K.f("PhilipsHue/HueHttpsClient", S, "Failure: {0}", EE.Message);
+                HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Failure: {0}", EE.Message);
             }
             return List;
         }
@@ -221,7 +236,7 @@ namespace pelvaVia
         {
             string S = "ProcessGetRequestList";
             List<TResult> List = new List<TResult>();
-            K.f(M.cu, "PhilipsHue/HueHttpsClient", S, "Sending... {0}", new object[1] { request.Url });
+            HueLogger.Log(M.debugEnabled, "PhilipsHue/HueHttpsClient", S, "Sending... {0}", new object[1] { request.Url });
             HttpsClientResponse Response;
             try
             {
@@ -230,7 +245,7 @@ namespace pelvaVia
             }
             catch (Exception EE)
             {
-                K.f("PhilipsHue/HueHttpsClient", S, "Failure: {0}", EE.Message);
+                HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Failure: {0}", EE.Message);
                 return List;
             }
             if (Response.Code == 200)
@@ -248,7 +263,7 @@ namespace pelvaVia
 				}
                 catch(Exception EE)
                 {
-                    K.f("PhilipsHue/HueHttpsClient", S, "Deserialise failed - {0}. Serialised item - {1}", EE.Message, Response.ContentString);
+                    HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Deserialise failed - {0}. Serialised item - {1}", EE.Message, Response.ContentString);
                 }
 
                 if(Result == null) {
@@ -293,7 +308,7 @@ namespace pelvaVia
                         Error = FailureResult.Errors[0].Description;
                     }
                 }
-                K.f("PhilipsHue/HueHttpsClient", S, "Response code: {0} Content string: {1}", Response.Code, Error);
+                HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Response code: {0} Content string: {1}", Response.Code, Error);
             }
             return List;
         }
@@ -309,7 +324,7 @@ namespace pelvaVia
         private bool ProcessPutRequest(HttpsClientRequest request)
         {
             string S = "ProcessPutRequest";
-            K.f(M.cu, "PhilipsHue/HueHttpsClient", S, "Sending to {0} with {1}", new object[2] { request.Url, request.ContentString });
+            HueLogger.Log(M.debugEnabled, "PhilipsHue/HueHttpsClient", S, "Sending to {0} with {1}", new object[2] { request.Url, request.ContentString });
             try
             {
                 HttpsClientResponse Response = client.Dispatch(request);
@@ -331,13 +346,13 @@ namespace pelvaVia
                             Error = FailureResult.Errors[0].Description;
                         }
                     }
-                    K.f("PhilipsHue/HueHttpsClient", S, "Response code: {0} Content string: {1}", Response.Code, Error);
+                    HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Response code: {0} Content string: {1}", Response.Code, Error);
                 }
 
             }
             catch (Exception EE)
             {
-                K.f("PhilipsHue/HueHttpsClient", S, "Failure: {0}", EE.Message);
+                HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Failure: {0}", EE.Message);
             }
 
             return false;
@@ -358,7 +373,7 @@ namespace pelvaVia
 
             // The call is dispatched before the log line, so a failure here is never logged.
             HttpsClientResponse Response = client.Dispatch(Request);
-            K.f(M.cu, "PhilipsHue/HueHttpsClient", "CreateUser", "Sending... {0}", Request.Url);
+            HueLogger.Log(M.debugEnabled, "PhilipsHue/HueHttpsClient", "CreateUser", "Sending... {0}", Request.Url);
 
             responseCode = Response.Code;
             if (Response.Code == 200)
@@ -369,7 +384,7 @@ namespace pelvaVia
                 // username is read.
                 if (this.f(Response.ContentString, out ER, out EC))
                 {
-                    K.f("PhilipsHue/HueHttpsClient", S, "CreateUser failed ({0}): {1}", EC, ER);
+                    HueLogger.Log("PhilipsHue/HueHttpsClient", S, "CreateUser failed ({0}): {1}", EC, ER);
                     // userName is set to empty on every failure path, so callers can test for
                     // empty.
                     userName = String.Empty;
@@ -393,7 +408,7 @@ namespace pelvaVia
                     }
                     else
                     {
-                        K.f("PhilipsHue/HueHttpsClient", S, "Username could not be retrieved from API response.");
+                        HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Username could not be retrieved from API response.");
                     }
                 }
             }
@@ -404,7 +419,7 @@ namespace pelvaVia
                 {
                     Error = Response.ContentString;
                 }
-                K.f("PhilipsHue/HueHttpsClient", S, "Creating user response code: {0} Content string: {1}", Response.Code, Error);
+                HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Creating user response code: {0} Content string: {1}", Response.Code, Error);
             }
 
             userName = String.Empty;
@@ -609,17 +624,18 @@ namespace pelvaVia
 
         private Z ConvertScene(SceneResponse scene)
         {
-            // This reads scene.R and scene.L without null tests, so a scene missing either of them
-            // throws. That exception is caught in ProcessGetRequest and ends the listing.
-            if (scene == null || scene.f == null || scene.R.Name == null || scene.L.Rid == null)
+            // This reads scene.Metadata and scene.Group without null tests, so a scene missing
+            // either of them throws. That exception is caught in ProcessGetRequest and ends the
+            // listing.
+            if (scene == null || scene.Id == null || scene.Metadata.Name == null || scene.Group.Rid == null)
             {
                 return null;
             }
 
             Z NewScene = new Z();
-            NewScene.f = scene.f;
-            NewScene.R = scene.R.Name;
-            NewScene.L = scene.L.Rid;
+            NewScene.f = scene.Id;
+            NewScene.R = scene.Metadata.Name;
+            NewScene.L = scene.Group.Rid;
             return NewScene;
         }
 
@@ -638,15 +654,15 @@ namespace pelvaVia
 
         private Z ConvertSmartScene(SmartSceneResponse scene)
         {
-            if (scene == null || scene.f == null || scene.R.Name == null || scene.L.Rid == null)
+            if (scene == null || scene.Id == null || scene.Metadata.Name == null || scene.Group.Rid == null)
             {
                 return null;
             }
 
             Z NewScene = new Z();
-            NewScene.f = scene.f;
-            NewScene.R = scene.R.Name;
-            NewScene.L = scene.L.Rid;
+            NewScene.f = scene.Id;
+            NewScene.R = scene.Metadata.Name;
+            NewScene.L = scene.Group.Rid;
             return NewScene;
         }
 
@@ -973,7 +989,7 @@ namespace pelvaVia
             }
             catch (Exception E)
             {
-                K.f("PhilipsHue/HueHttpsClient", "SerialiseContent", E.Message);
+                HueLogger.Log("PhilipsHue/HueHttpsClient", "SerialiseContent", E.Message);
                 return String.Empty;
             }
         }
@@ -1022,7 +1038,7 @@ namespace pelvaVia
             double SS = Math.Min(Math.Max(saturation, (double)0), (double)65535) / (double)65535;
             // The hue, saturation and level values are turned into CIE xy here. Only the first two
             // elements are sent.
-            double[] Rs = E.f(HH, SS, RR);
+            double[] Rs = ColourConverter.To_RGB(HH, SS, RR);
 
             LightRequest AC = new LightRequest() { On = new RequestOn { On = true }, Colour = new RequestColour() { XY = new RequestXY() {  X = Rs[0], Y = Rs[1] } } };
             if (duration > 0)

@@ -79,7 +79,7 @@ namespace pelvaVia {
             return;
 
          if (Application.Instance().LicenceMode == LicenceModes.LicenceRevoked) {
-            Logger.LogError(Application.ErrorLogKey, "ApplyOfflineKey", "Offline key verification failed - Licence is revoked");
+            HueLogger.Log(Application.ErrorLogKey, "ApplyOfflineKey", "Offline key verification failed - Licence is revoked");
             return;
          }
 
@@ -101,9 +101,9 @@ namespace pelvaVia {
             expected += lut[i % 2 == 0 ? hash[i / 2] >> 4 : hash[i / 2] & 0xF];
          // Ordinal, case-sensitive comparison.
          if (expected == key) {
-            Logger.LogInfo(Application.ErrorLogKey, "ApplyOfflineKey", "Offline key applied successfully!");
+            HueLogger.Log(Application.ErrorLogKey, "ApplyOfflineKey", "Offline key applied successfully!");
             if (Application.Instance().IsTrialing) {
-               Logger.LogInfo(Application.ErrorLogKey, "TrialState", "Elevating from trial state to valid offline key.");
+               HueLogger.Log(Application.ErrorLogKey, "TrialState", "Elevating from trial state to valid offline key.");
                // Elevate before raising the indicator so listeners already see the non-trial
                // state.
                Application.Instance().Elevate();
@@ -113,7 +113,7 @@ namespace pelvaVia {
 
             Application.Instance().SaveLicenceFileRecord(key);
          } else {
-            Logger.LogInfo(Application.ErrorLogKey, "ApplyOfflineKey", "Invalid offline key entered [{0}] for MAC Address : {1}", key, Application.Instance().HashedMac);
+            HueLogger.Log(Application.ErrorLogKey, "ApplyOfflineKey", "Invalid offline key entered [{0}] for MAC Address : {1}", key, Application.Instance().HashedMac);
             // A wrong key erases the saved record and drops the licence.
             Application.Instance().ClearLicenceFileRecord();
             OnLicenceIndicatorChanged(false);

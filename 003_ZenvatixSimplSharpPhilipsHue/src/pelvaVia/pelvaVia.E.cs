@@ -34,7 +34,7 @@ namespace pelvaVia {
 		public static double[] To_HSL(double hue, double sat, double lt)
 		{
 			double c = sat * lt;
-			double x = c * (1.0 - Math.Abs(Math.IEEERemainder(hue / 60.0, 2.0) - 1.0));
+			double x = c * (1.0 - Math.Abs((hue / 60.0) % 2.0 - 1.0));
 			double m = lt - c;
 			double a, b, c2;
 			if (hue >= 0.0 && hue < 60.0)
@@ -139,13 +139,12 @@ namespace pelvaVia {
 			double min = Math.Min(Math.Min(r, g), b);
 			// Hue
 			double h;
-			// h is in degrees and l is the maximum channel, so the output is HSV-style. A negative
-			// hue from % is set to 0 by Clamp.
+			// h is in degrees and l is the maximum channel, so the output is HSV-style.
 			double diff = max - min;
 			if (diff == 0.0)
 				h = 0.0;
 			else if (max == r)
-				h = (60.0 * (((g - b) / diff) % 6.0));
+				h = (60.0 * (((g - b) / diff + 6.0) % 6.0));
 			else if (max == g)
 				h = (60.0 * ((b - r) / diff + 2.0));
 			else

@@ -1,0 +1,6 @@
+namespace pelvaVia
+{
+    internal sealed class ApiResponseData
+    {
+    }
+}
