@@ -1,6 +1,7 @@
 // Stand-in for a Philips Hue bridge's HTTPS "clip v2" API (the real device is not available here).
 // Serves the resources from bridge.json, applies PUTs in memory and hands changes out through a
-// per-key long-poll event stream.
+// per-key long-poll event stream. The app keys it gives out are kept in appkeys.txt beside the data
+// file, so that they still work after a restart.
 using System.Globalization;
 using System.Net;
 using System.Security.Cryptography;
@@ -24,6 +25,7 @@ public sealed class HueBridgeServer : IDisposable
     private readonly object gate = new object();
     private readonly object logGate = new object();
     private readonly TextWriter log;
+    private readonly string keysFile;                                           // one app key a line
     private readonly Dictionary<string, List<JsonObject>> resources;            // type -> resources, file order
     private readonly Dictionary<string, List<JsonObject>> queues = new();       // app key -> undelivered events
     private readonly Dictionary<string, TaskCompletionSource> waiters = new();  // app key -> wake-up for a poll
@@ -32,15 +34,25 @@ public sealed class HueBridgeServer : IDisposable
 
     public int Port { get; private set; }
 
-    private HueBridgeServer(Dictionary<string, List<JsonObject>> resources, TextWriter log)
+    private HueBridgeServer(Dictionary<string, List<JsonObject>> resources, string keysFile, TextWriter log)
     {
         this.resources = resources;
+        this.keysFile = keysFile;
         this.log = log ?? TextWriter.Null;
+        if (File.Exists(keysFile))
+        {
+            foreach (string key in File.ReadAllLines(keysFile).Where(k => k.Length > 0))
+            {
+                queues[key] = new List<JsonObject>();
+            }
+        }
     }
 
     public static HueBridgeServer Start(int port, string dataFile, TextWriter log)
     {
-        var server = new HueBridgeServer(LoadResources(dataFile ?? Path.Combine(AppContext.BaseDirectory, "bridge.json")), log);
+        dataFile ??= Path.Combine(AppContext.BaseDirectory, "bridge.json");
+        string keysFile = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(dataFile)), "appkeys.txt");
+        var server = new HueBridgeServer(LoadResources(dataFile), keysFile, log);
 
         var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
@@ -187,6 +199,7 @@ public sealed class HueBridgeServer : IDisposable
             string key = Convert.ToHexString(RandomNumberGenerator.GetBytes(20)).ToLowerInvariant();
             string clientKey = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
             queues[key] = new List<JsonObject>();
+            File.AppendAllText(keysFile, key + Environment.NewLine);
             Log("new app key " + key);
             return new JsonArray(new JsonObject
             {
