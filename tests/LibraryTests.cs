@@ -1,3 +1,10 @@
+using System.Net;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
 using pelvaVia;
 using Xunit;
 
@@ -84,6 +91,22 @@ namespace PhilipsHue.Tests
             s.Log.WaitFor("PhilipsHue/Group SetScene: No scene Cook in group Lounge", "PhilipsHue/Group SetScene: No scene 4 in group Lounge",
                 "PhilipsHue/Group SetScene: No scene Sunrise in group Lounge", "PhilipsHue/Group SetScene: No scene 2 in group Lounge");
             Assert.DoesNotContain(s.Bridge.All, l => l.StartsWith("PUT"));
+        }
+
+        [Fact]
+        public void DeviceListing_AnErrorPageThatIsNotJson_GivesNoLights()
+        {
+            using ECDsa key = ECDsa.Create(ECCurve.NamedCurves.nistP256);
+            using X509Certificate2 made = new CertificateRequest("CN=127.0.0.1", key, HashAlgorithmName.SHA256).CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1));
+            X509Certificate2 certificate = X509CertificateLoader.LoadPkcs12(made.Export(X509ContentType.Pkcs12), null);
+            WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
+            builder.WebHost.ConfigureKestrel(k => k.Listen(IPAddress.Loopback, 0, l => l.UseHttps(certificate)));
+            using WebApplication app = builder.Build();
+            app.Run(ctx => { ctx.Response.StatusCode = 503; return ctx.Response.WriteAsync("<html>Service Unavailable</html>"); });
+            app.Start();
+
+            Hue bridge = new Hue(new Uri(app.Urls.First()).Authority);
+            Assert.Empty(bridge.client.f());
         }
 
         [Fact]

@@ -304,8 +304,16 @@ namespace pelvaVia
                     {
                         JsonSettings.MissingMemberHandling = MissingMemberHandling.Ignore;
                         JsonSettings.NullValueHandling = NullValueHandling.Ignore;
-                        var FailureResult = JsonConvert.DeserializeObject<ApiResponse<TItem>>(SerialisedResponse, JsonSettings);
-                        Error = FailureResult.Errors[0].Description;
+                        try
+                        {
+                            var FailureResult = JsonConvert.DeserializeObject<ApiResponse<TItem>>(SerialisedResponse, JsonSettings);
+                            Error = FailureResult.Errors[0].Description;
+                        }
+                        catch (Exception)
+                        {
+                            // A body that is not an error list is logged as it came.
+                            Error = SerialisedResponse;
+                        }
                     }
                 }
                 HueLogger.Log("PhilipsHue/HueHttpsClient", S, "Response code: {0} Content string: {1}", Response.Code, Error);
@@ -858,8 +866,9 @@ namespace pelvaVia
                 if ((Responses != null) && (Responses.Count > 0))
                 {
                     SensorState.u = Responses[0].u;
-                    // When a contact id is given, its resource id replaces the motion id in f.
-                    SensorState.f = Responses[0].f;
+                    // When a contact id is given, its resource id replaces the motion id in f;
+                    // a blank contact result keeps the motion id.
+                    SensorState.f = Responses[0].f ?? SensorState.f;
                 }
             }
 
