@@ -387,7 +387,7 @@ public sealed class HueBridgeServer : IDisposable
         }
     }
 
-    private static X509Certificate2 MakeCertificate()
+    public static X509Certificate2 MakeCertificate()
     {
         using var key = ECDsa.Create(ECCurve.NamedCurves.nistP256);
         var request = new CertificateRequest("CN=Hue bridge stand-in", key, HashAlgorithmName.SHA256);
